@@ -3,6 +3,8 @@ using UnityEngine;
 [System.Serializable]
 public partial class Rotate_the_object : MonoBehaviour
 {
+    public float Rotation_X, Rotation_Y, Rotation_Z;
+    public Vector3 Rotation;
 
     /// <summary>
     /// Unity serializes fields after construction, so Inspector values override the 45 set here.
