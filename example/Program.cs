@@ -1,0 +1,97 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Does the engine's part: loads a scene built in code, steps frames and passes typed taps,
+/// one command a line: wait N, TYPE.METHOD [ARG], slide NAME VALUE, show, quit.
+/// </summary>
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Scenes.Register();
+        SceneManager.LoadScene(args.Length > 0 ? args[0] : Scenes.Title);
+        Engine.Step();
+        string line;
+        while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+            if (line.Trim() != "") Console.WriteLine(Command(line.Trim()));
+    }
+
+    public static string Command(string line)
+    {
+        var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        try
+        {
+            if (words[0] == "wait")
+            {
+                int n = words.Length > 1 ? int.Parse(words[1]) : 1;
+                for (int i = 0; i < n; i++) Engine.Step();
+                return $"{n} frame(s) later";
+            }
+            if (words[0] == "show") return Show();
+            if (words[0] == "slide" && words.Length == 3)
+            {
+                var slider = Engine.FindAll<Slider>().FirstOrDefault(s => s.gameObject.name == words[1]);
+                if (slider == null) return $"no slider named {words[1]}";
+                slider.value = float.Parse(words[2]);
+                return $"{words[1]} at {slider.value}";
+            }
+            var parts = words[0].Split('.');
+            if (parts.Length != 2) return $"unknown command: {line}";
+            var type = typeof(scriptMenu).Assembly.GetType(parts[0]);
+            if (type == null) return $"unknown type: {parts[0]}";
+            var script = Engine.FindAll<MonoBehaviour>().FirstOrDefault(s => s.GetType() == type);
+            if (script == null) return $"no live {parts[0]} in this scene";
+            var method = type.GetMethod(parts[1], BindingFlags.Public | BindingFlags.Instance);
+            if (method == null) return $"unknown method: {words[0]}";
+            var p = method.GetParameters();
+            if (p.Length != words.Length - 1) return $"{words[0]} takes {p.Length} argument(s)";
+            object arg = null;
+            if (p.Length == 1 && p[0].ParameterType == typeof(Button))
+            {
+                arg = Engine.FindAll<Button>().FirstOrDefault(b => b.gameObject.name == words[1]);
+                if (arg == null) return $"no button named {words[1]}";
+            }
+            else if (p.Length == 1) arg = Convert.ChangeType(words[1], p[0].ParameterType, CultureInfo.InvariantCulture);
+            method.Invoke(script, p.Length == 1 ? new[] { arg } : null);
+            return $"tapped {words[0]} {(p.Length == 1 ? words[1] : "")}".TrimEnd();
+        }
+        catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException)
+        {
+            return $"not a fitting value: {line}";
+        }
+        catch (TargetInvocationException e)
+        {
+            return $"error in {words[0]}: {e.InnerException.Message}";
+        }
+    }
+
+    /// <summary>The screen: the scene's name, then each live object that shows something.</summary>
+    public static string Show()
+    {
+        var lines = new System.Collections.Generic.List<string> { $"scene {Engine.sceneName}" };
+        foreach (var g in Engine.Live())
+        {
+            var t = g.GetComponent<Text>();
+            if (t != null) lines.Add($"{g.name}: \"{t.text.Replace("\n", " / ")}\"");
+            var s = g.GetComponent<Slider>();
+            if (s != null) lines.Add($"{g.name}: slider {s.value:0.##} of {s.maxValue}");
+            var i = g.GetComponent<Image>();
+            if (i != null) lines.Add($"{g.name}: image {i.sprite?.name ?? "blank"} {i.color}");
+            var a = g.GetComponent<AudioSource>();
+            if (a != null) lines.Add($"{g.name}: music {a.clip?.name} volume {a.volume:0.##}{(a.isPlaying ? "" : " paused")}");
+            if (g.GetComponent<Collider>() != null || g.GetComponent<Renderer>() != null)
+            {
+                var e = g.transform.localEulerAngles;
+                lines.Add($"{g.name}: at {g.transform.position}{(e.x != 0 || e.y != 0 || e.z != 0 ? $" turned {e}" : "")}");
+            }
+        }
+        return string.Join("\n", lines);
+    }
+}
