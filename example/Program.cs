@@ -59,7 +59,10 @@ public static class Program
                 if (arg == null) return $"no button named {words[1]}";
             }
             else if (p.Length == 1) arg = Convert.ChangeType(words[1], p[0].ParameterType, CultureInfo.InvariantCulture);
+            int loaded = Engine.loaded;
             method.Invoke(script, p.Length == 1 ? new[] { arg } : null);
+            // A scene that a tap loads comes in with its first frame, as it would after the tap's frame in Unity.
+            if (Engine.loaded != loaded) Engine.Step();
             return $"tapped {words[0]} {(p.Length == 1 ? words[1] : "")}".TrimEnd();
         }
         catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException)
@@ -89,7 +92,7 @@ public static class Program
             if (g.GetComponent<Collider>() != null || g.GetComponent<Renderer>() != null)
             {
                 var e = g.transform.localEulerAngles;
-                lines.Add($"{g.name}: at {g.transform.position}{(e.x != 0 || e.y != 0 || e.z != 0 ? $" turned {e}" : "")}");
+                lines.Add($"{g.name}{(g.tag == "Untagged" ? "" : " " + g.tag)}: at {g.transform.position}{(e.x != 0 || e.y != 0 || e.z != 0 ? $" turned {e}" : "")}");
             }
         }
         return string.Join("\n", lines);

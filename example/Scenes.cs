@@ -15,6 +15,8 @@ public static class Scenes
         Engine.scenes[Title] = BuildTitle;
         Engine.scenes["sceneHistory"] = BuildHistory;
         Engine.scenes["sceneMenu"] = BuildMenu;
+        Engine.scenes["scenePlay"] = BuildPlay;
+        Engine.scenes["sceneIntro"] = BuildIntro;
     }
 
     static GameObject Obj(string name, GameObject parent = null, bool active = true)
@@ -62,6 +64,39 @@ public static class Scenes
     static Sprite Spr(string name) => new Sprite { name = name };
     static Material Mat(string name) => new Material { name = name };
     static AudioClip[] Clips(string name, int n) => Enumerable.Range(1, n).Select(i => Clip($"{name} {i}")).ToArray();
+
+    /// <summary>A template (prefab) at x, y: with a collider of that radius (none at 0) and a Renderer.</summary>
+    static GameObject Thing(string name, string tag, float radius, float x = 0, float y = 0)
+    {
+        var g = Engine.Prefab(Obj(name));
+        g.tag = tag;
+        g.transform.localPosition = new Vector3(x, y, 0);
+        g.AddComponent<Renderer>().material = Mat(name);
+        if (radius > 0) g.AddComponent<Collider>().radius = radius;
+        return g;
+    }
+
+    /// <summary>A particle effect that drifts off and goes.</summary>
+    static ParticleSystem Effect(string name)
+    {
+        var g = Engine.Prefab(Obj(name));
+        g.AddComponent<scriptMoveForward>();
+        return g.AddComponent<ParticleSystem>();
+    }
+
+    static GameObject Shot(string name, int type, string tag = "Untagged")
+    {
+        var g = Thing(name, tag, 0.5f);
+        g.AddComponent<scriptFires>().type = type;
+        return g;
+    }
+
+    static GameObject Power(int n, float x, float y = 0)
+    {
+        var g = Thing("power " + n, "POWER" + n, 0.6f, x, y);
+        g.AddComponent<scriptPowers>();
+        return g;
+    }
 
     static AudioSource Music(GameObject g, string clip)
     {
@@ -130,5 +165,130 @@ public static class Scenes
         ch.imgs = Enumerable.Range(1, 6).Select(i => Img($"challenge mark {i}", ch.gameObject)).ToArray();
         ch.sprite = new[] { Spr("challenge open"), Spr("challenge done") };
         ch.btnUp = Btn("btnUp", ch.gameObject, "Upgrades!");
+    }
+
+    /// <summary>A round: the ship at the left (x -17), where what comes in from the right at its height reaches it.</summary>
+    static void BuildPlay()
+    {
+        var hud = Cnv("hud").gameObject;
+        var ship = Obj("ship");
+        ship.transform.localPosition = new Vector3(-17, 0, 0);
+        var c = ship.AddComponent<scriptCaracter>();
+        var body = Obj("ship collider", ship);
+        body.tag = "PLAYER";
+        body.AddComponent<Collider>().radius = 1.2f;
+        body.AddComponent<ColliderPlayer>();
+        c.spaceship = Enumerable.Range(0, 6).Select(i => Thing($"ship model {i}", "Untagged", 0, -17)).ToArray();
+        c.shield = Thing("shield", "Untagged", 0);
+        c.firePlayer = Shot("player shot", 2);
+        c.matShield = new[] { Mat("blue shield"), Mat("red shield"), Mat("yellow shield") };
+        c.effectClip = Clips("ship sound", 7);
+        c.btnCountCrystals = new[] { Txt("blue count", hud), Txt("red count", hud), Txt("neutral count", hud) };
+        c.txtShieldPlayer = Txt("txtShield", hud);
+        c.slpos = Sld("slpos", hud);
+        c.slpos.minValue = -6.5f;
+        c.slpos.maxValue = 6.5f;
+        c.slIndestruct = Sld("slIndestruct", hud, true, 130);
+
+        var round = Obj("round");
+        round.AddComponent<AudioSource>();
+        var r = round.AddComponent<scriptRun>();
+        r.audioScene = Clips("round music", 5);
+        r.effectClip = Clips("round sound", 3);
+        r.ps = new[] { "flash", "explosion", "hit", "meteor blast", "crystal sparkle" }.Select(Effect).ToArray();
+        var crystal = Thing("crystal", "Untagged", 0.6f);
+        var cs = crystal.AddComponent<scriptCrystals>();
+        (cs.mblue, cs.mred, cs.myellow) = (Mat("blue crystal"), Mat("red crystal"), Mat("yellow crystal"));
+        r.crystal = crystal;
+        r.meteor = Thing("meteor", "WHITE", 0.8f);
+        r.meteor.AddComponent<scriptMeteor>();
+        r.theNewObs = Thing("nuclear merger", "WHITE", 1f);
+        r.theNewObs.AddComponent<scriptMeteor>();
+        r.Boss = Thing("boss", "BOSS", 2.5f);
+        var b = r.Boss.AddComponent<scriptBoss>();
+        (b.Fire, b.Shock) = (Shot("boss fire", 0), Shot("boss shock", 1));
+        b.powers = new[] { Power(1, 0), Power(2, 0), Power(4, 0) };
+        b.colorBoss = new[] { Color.red, Color.yellow, Color.gray };
+        r.skyPlane = Engine.Prefab(Obj("sky plane"));
+        r.btnTextOuput = Txt("score", hud);
+        r.slboss = Sld("slboss", hud);
+        r.imgShield = Img("imgShield", hud, Spr("shield sign"));
+        r.btnInfo = Btn("btnInfo", hud, "", false);
+        r.BockBtn = Btn("BockBtn", hud, "Colour / fire");
+        Btn("btnPause", hud, "Pause");
+        r.canvasMenuPause = Cnv("canvasMenuPause");
+        Btn("btnContinue", r.canvasMenuPause.gameObject, "Continue");
+        Btn("btnQuit", r.canvasMenuPause.gameObject, "Quit");
+        r.canvasGameOver = Cnv("canvasGameOver");
+        Btn("btnMenu", r.canvasGameOver.gameObject, "Game over: back to the menu");
+
+        var cards = Obj("cards").AddComponent<scriptCards>();
+        cards.canvas = Cnv("card canvas");
+        cards.btn = Enumerable.Range(0, 3).Select(i => Btn($"card{i}", cards.canvas.gameObject)).ToArray();
+        cards.power = new[] { Power(4, 12), Power(2, 12), Power(3, 12) };
+        cards.imgs = new[] { Spr("blank card"), Spr("card power 4"), Spr("card power 2"), Spr("card power 3") };
+        cards.effectClip = Clips("card sound", 3);
+    }
+
+    /// <summary>The tutorial: the ship at x -14; each demo object waits off the field until its step places it at the origin.</summary>
+    static void BuildIntro()
+    {
+        var hud = Cnv("hud").gameObject;
+        var ship = Obj("ship");
+        ship.tag = "PLAYER";
+        ship.transform.localPosition = new Vector3(-14, 0, 0);
+        ship.AddComponent<Collider>().radius = 1.2f;
+        ship.AddComponent<Renderer>().material = Mat("ship model 0");
+        var t = ship.AddComponent<scriptIntro>();
+        t.sound = Music(ship, "tutorial music");
+        t.sound.isPlaying = true;
+        t.effectClip = Clips("tutorial sound", 10);
+        t.shield = Obj("shield", ship);
+        t.shield.AddComponent<Renderer>().material = Mat("blue shield");
+        t.matShield = new[] { Mat("blue shield"), Mat("red shield"), Mat("yellow shield") };
+        t.firePlayer = Obj("player shot");
+        t.firePlayer.transform.localPosition = new Vector3(40, -20, 0);
+        t.firePlayer.AddComponent<Renderer>().material = Mat("player shot");
+        t.skyPlane = Obj("sky plane");
+        t.boss = Obj("boss");
+        t.boss.transform.localPosition = new Vector3(40, 20, 0);
+        t.boss.AddComponent<Renderer>().material = Mat("boss");
+        t.psDestroy = Effect("explosion");
+        GameObject Demo(string name, string tag, int step)
+        {
+            var g = Obj(name);
+            g.tag = tag;
+            g.transform.localPosition = new Vector3(40, 0, 0);
+            g.AddComponent<Collider>().radius = 0.6f;
+            g.AddComponent<Renderer>().material = Mat(name);
+            g.AddComponent<moveInIntro>().defEtapa = step;
+            return g;
+        }
+        t.power = new[] { Demo("power 4", "POWER4", 4), Demo("power 1", "POWER1", 14) };
+        t.crystal = new[] { Demo("blue crystal", "BLUE", 6), Demo("red crystal", "RED", 8), Demo("yellow crystal", "NEUTRAL", 10), Demo("yellow crystal 2", "NEUTRAL", 11) };
+        t.asteroid1 = Demo("asteroid", "WHITE", 16);
+        t.imgShield = Img("imgShield", hud, Spr("shield sign"));
+        t.btnCountCrystals = new[] { Txt("blue count", hud), Txt("red count", hud), Txt("neutral count", hud) };
+        t.txtShieldPlayer = Txt("txtShield", hud, "0");
+        t.slpos = Sld("slpos", hud);
+        t.slpos.minValue = -6.5f;
+        t.slpos.maxValue = 6.5f;
+        t.slLifeBoss = Sld("slLifeBoss", hud);
+        t.slLifeBoss.value = 1;
+        t.btnActionNow = Btn("btnActionNow", hud, "");
+        t.btnTapArea = Btn("btnTapArea", hud);
+        Btn("btnPause", hud, "Pause");
+        t.canvas = Cnv("card canvas");
+        t.initText = Txt("initText", t.canvas.gameObject);
+        for (int i = 0; i < 3; i++) Btn($"card{i}", t.canvas.gameObject);
+        t.imgs = Spr("card power 4");
+        t.canvasInit = Cnv("canvasInit");
+        Btn("btnEnglish", t.canvasInit.gameObject, "English");
+        Btn("btnPortuguese", t.canvasInit.gameObject, "Portugues");
+        t.canvasMenuPause = Cnv("canvasMenuPause");
+        Btn("btnContinue", t.canvasMenuPause.gameObject, "Continue");
+        Btn("btnQuit", t.canvasMenuPause.gameObject, "Quit");
+        t.canvasGameOver = Cnv("canvasGameOver");
+        Btn("btnMenu", t.canvasGameOver.gameObject, "Back to the menu");
     }
 }

@@ -126,9 +126,9 @@ public class MenuTests
         Assert.Equal("Do you want to play the tutorial?", Text("askBtn"));
         Do("scriptMenu.BtnYESandNO false");
         Assert.False(Shows("canvasInfo"));
-        Do("scriptMenu.BtnAskUpgrades false");
+        Do("scriptMenu.BtnAskUpgrades false", "scriptMenu.Btns2Unlockeds 0");
         Assert.Equal("Do you want to build this spaceship?", Text("askBtn"));
-        Do("scriptMenu.BtnIntrodunction", "scriptMenu.BtnYESandNO true");
+        Do("scriptMenu.BtnYESandNO false", "scriptMenu.BtnIntrodunction", "scriptMenu.BtnYESandNO true");
         Wait(15);
         Assert.Equal("sceneIntro", Engine.sceneName);
     }
@@ -197,7 +197,6 @@ public class MenuTests
         Assert.Equal(new[] { 5, 300, 1, 0, 0, 2 }, new[] { "UPALL", "UPSCORE", "UPBOSS", "Challenge0", "NumPlay", "DefenceLevel" }.Select(PlayerPrefs.GetInt));
         Do("scriptChallenges.BtnUpChallenges");
         Assert.Equal("sceneMenu", Engine.sceneName);
-        Wait(1);
         Assert.Equal("2", Text("btnShield"));
     }
 }

@@ -97,7 +97,7 @@ public class scriptIntro : MonoBehaviour {
 		if(oneChoise){
 			btn.GetComponentInChildren<Image>().sprite=imgs;
 			sound.PlayOneShot(effectClip[9],0.3f);
-			StartCoroutine(finishCard());oneChoise=false;
+			btnChoisePress=true;oneChoise=false;
 		}
 	}
 
@@ -123,7 +123,6 @@ public class scriptIntro : MonoBehaviour {
 			yield return null;
 		}
 		canvas.gameObject.SetActive(false);
-		btnChoisePress=true;
 		if(whichLanguage)BtnAction("This is a Power Up. There are 3 types of powers in cards and 3 types with alien enemies.\n\n(Click to continue)");
 		else BtnAction("Power Up. Existem 3 poderes nas cartas e 3 que podem ser adquiridos ao derrotar os alienigenas.\n\n(Clique para continuar)");
 		power[0].transform.localPosition=new Vector3(0f,0f,0f);
@@ -289,6 +288,7 @@ public class scriptIntro : MonoBehaviour {
 				txtShieldPlayer.text=0.ToString();
 				sound.PlayOneShot(effectClip[3],0.5f);
 				imgShield.GetComponentInChildren<Image>().color=Color.red;
+				StartCoroutine(FinishTraining());
 			}else{
 				sound.PlayOneShot(effectClip[1],4f);
 				Instantiate(psDestroy,new Vector3(-14f,0f,0f),Quaternion.identity);

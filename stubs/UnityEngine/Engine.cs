@@ -13,6 +13,8 @@ namespace UnityEngine
         /// <summary>The builders of the scenes, by name: each creates its scene's objects in code.</summary>
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static string sceneName;
+        /// <summary>How many scenes have been loaded: a host can tell that one came in.</summary>
+        public static int loaded;
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Object> destroyed = new List<Object>();
         static readonly List<(MonoBehaviour owner, IEnumerator routine, int frame)> routines = new List<(MonoBehaviour, IEnumerator, int)>();
@@ -45,6 +47,7 @@ namespace UnityEngine
             contacts.Clear();
             loads.Clear();
             sceneName = name;
+            loaded++;
             build();
             foreach (var g in roots.ToList()) Wake(g);
         }
