@@ -69,9 +69,9 @@ public static class Program
         {
             return $"not a fitting value: {line}";
         }
-        catch (TargetInvocationException e)
+        catch (Exception e)
         {
-            return $"error in {words[0]}: {e.InnerException.Message}";
+            return $"error in {words[0]}: {(e as TargetInvocationException)?.InnerException.Message ?? e.Message}";
         }
     }
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Game;
@@ -147,6 +148,13 @@ public class MenuTests
         Assert.True(Shows("btnShowAdsOffLine"));
         Start("sceneMenu", ("CountAds", 2));
         Assert.False(Shows("btnShowAdsOffLine"));
+        PlayerPrefs.SetInt("CountAds", 3);
+        UnityEngine.Advertisements.Advertisement.testReady = true;
+        SceneManager.LoadScene("sceneMenu");
+        Engine.Step();
+        Assert.False(Engine.Find<AudioSource>().isPlaying || Shows("btnShowAdsOffLine"));
+        Wait(1);
+        Assert.True(Engine.Find<AudioSource>().isPlaying);
         Start("sceneMenu", ("CountAds", 3), ("CutAds", 9));
         Assert.False(Shows("btnShowAdsOffLine") || Shows("btnDelAds"));
         Assert.Equal(3, PlayerPrefs.GetInt("CountAds"));

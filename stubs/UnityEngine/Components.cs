@@ -59,6 +59,7 @@ namespace UnityEngine.Advertisements
     {
         public static bool testReady;
         public static bool IsReady() => testReady;
-        public static void Show(string placementId, ShowOptions showOptions) => showOptions.resultCallback(testReady ? ShowResult.Finished : ShowResult.Failed);
+        /// <summary>The ad's result comes on the next frame, once the ad is over.</summary>
+        public static void Show(string placementId, ShowOptions showOptions) => Engine.later.Add(() => showOptions.resultCallback(testReady ? ShowResult.Finished : ShowResult.Failed));
     }
 }

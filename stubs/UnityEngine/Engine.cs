@@ -20,6 +20,8 @@ namespace UnityEngine
         static readonly List<(MonoBehaviour owner, IEnumerator routine, int frame)> routines = new List<(MonoBehaviour, IEnumerator, int)>();
         static readonly List<(string scene, AsyncOperation op)> loads = new List<(string, AsyncOperation)>();
         static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+        /// <summary>What the engine hands on at the start of the next frame.</summary>
+        internal static readonly List<Action> later = new List<Action>();
         static string pending;
         static bool inFrame;
         static int frame;
@@ -106,10 +108,18 @@ namespace UnityEngine
         /// <summary>One frame: 1/30 s of unscaled time, scaled by Time.timeScale.</summary>
         public static void Step()
         {
+            try { Frame(); }
+            finally { inFrame = false; }
+            if (pending != null) { var name = pending; pending = null; Load(name); }
+        }
+
+        static void Frame()
+        {
             inFrame = true;
             frame++;
             Time.unscaledDeltaTime = 1f / 30;
             Time.deltaTime = Time.unscaledDeltaTime * Time.timeScale;
+            foreach (var a in later.ToList()) { later.Remove(a); a(); }
             var scripts = FindAll<MonoBehaviour>().ToList();
             foreach (var s in scripts.Where(s => !s.started && s.gameObject.live)) { s.started = true; Call(s, "Start"); }
             foreach (var s in scripts.Where(s => s.started && s.gameObject.live)) Call(s, "Update");
@@ -125,8 +135,6 @@ namespace UnityEngine
                 if (l.op.progress < 0.9f) l.op.progress = Math.Min(l.op.progress + 0.1f, 0.9f);
                 else if (loads.Remove(l)) { l.op.isDone = true; pending = l.scene; }
             }
-            inFrame = false;
-            if (pending != null) { var name = pending; pending = null; Load(name); }
         }
 
         static void Gone(GameObject g)

@@ -31,7 +31,6 @@ namespace UnityEngine
         }
 
         public GameObject gameObject => this;
-        public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         /// <summary>Active in a scene that is running: not a template, not destroyed.</summary>
         public bool live => !gone && Root.inWorld && activeInHierarchy;
