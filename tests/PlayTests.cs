@@ -79,6 +79,12 @@ public class PlayTests
         Assert.True(seen.Count > 29 && seen.Count(g => g.name == "nuclear merger") == 1);
         foreach (var c in seen.Where(g => g.name == "crystal"))
             Assert.Equal(c.tag switch { "BLUE" => "blue crystal", "RED" => "red crystal", _ => "yellow crystal" }, c.GetComponent<Renderer>().material.name);
+        SR.score = 3000;
+        var fast = Object.Instantiate(SR.crystal, new Vector3(20, 40, 0), Quaternion.identity);
+        Wait(1);
+        float x = fast.transform.position.x;
+        Wait(1);
+        Assert.True(x - fast.transform.position.x > 1.2f);
     }
 
     [Fact]
@@ -145,7 +151,7 @@ public class PlayTests
     [Fact]
     public void TheBossFightsUntilItsLifeIsGoneOrItLeaves()
     {
-        Round(true, ("DefenceLevel", 1000));
+        Round(false, ("DefenceLevel", 1000));
         SR.score = 199.9f;
         Wait(2);
         var boss = Engine.Find<scriptBoss>();
