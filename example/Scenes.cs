@@ -65,12 +65,12 @@ public static class Scenes
     static Material Mat(string name) => new Material { name = name };
     static AudioClip[] Clips(string name, int n) => Enumerable.Range(1, n).Select(i => Clip($"{name} {i}")).ToArray();
 
-    /// <summary>A template (prefab) at x, y: with a collider of that radius (none at 0) and a Renderer.</summary>
-    static GameObject Thing(string name, string tag, float radius, float x = 0, float y = 0)
+    /// <summary>A template (prefab) at x: with a collider of that radius (none at 0) and a Renderer.</summary>
+    static GameObject Thing(string name, string tag, float radius, float x = 0)
     {
         var g = Engine.Prefab(Obj(name));
         g.tag = tag;
-        g.transform.localPosition = new Vector3(x, y, 0);
+        g.transform.localPosition = new Vector3(x, 0, 0);
         g.AddComponent<Renderer>().material = Mat(name);
         if (radius > 0) g.AddComponent<Collider>().radius = radius;
         return g;
@@ -91,9 +91,9 @@ public static class Scenes
         return g;
     }
 
-    static GameObject Power(int n, float x, float y = 0)
+    static GameObject Power(int n, float x)
     {
-        var g = Thing("power " + n, "POWER" + n, 0.6f, x, y);
+        var g = Thing("power " + n, "POWER" + n, 0.6f, x);
         g.AddComponent<scriptPowers>();
         return g;
     }
