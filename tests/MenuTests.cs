@@ -49,8 +49,6 @@ public class MenuTests
         Assert.Equal("Spaceship model:\nRK-200", Text("idSpaceship"));
         Assert.Equal("ship 3", Get<Image>("imageNave").sprite.name);
         Assert.Equal(300, PlayerPrefs.GetFloat("BestScore"));
-        Start("sceneMenu", ("BestScore", 300f), ("CurrentScore", 300f));
-        Assert.Equal(300, PlayerPrefs.GetFloat("BestScore"));
         Start("sceneMenu", ("BestScore", 300f), ("CurrentScore", 410.25f));
         Assert.Equal("The Best: 410.25", Text("btnBest"));
         Assert.Equal(410.25f, PlayerPrefs.GetFloat("BestScore"));

@@ -31,9 +31,9 @@ namespace UnityEngine
         }
 
         public GameObject gameObject => this;
-        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         /// <summary>Active in a scene that is running: not a template, not destroyed.</summary>
-        public bool live => !gone && Root.inWorld && activeInHierarchy;
+        internal bool live => !gone && Root.inWorld && activeInHierarchy;
         GameObject Root => transform.parent == null ? this : transform.parent.gameObject.Root;
 
         public void SetActive(bool value)

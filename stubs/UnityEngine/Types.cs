@@ -17,14 +17,13 @@ namespace UnityEngine
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
-    /// <summary>A rotation, kept as the Euler angles it was made from.</summary>
+    /// <summary>A rotation, kept as the Euler angles it was made from; one made from components turns nothing.</summary>
     public struct Quaternion
     {
-        public float x, y, z, w;
         internal Vector3 eulerAngles;
-        public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; eulerAngles = default; }
-        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
-        public static Quaternion Euler(Vector3 euler) => new Quaternion(0, 0, 0, 1) { eulerAngles = euler };
+        public Quaternion(float x, float y, float z, float w) { eulerAngles = default; }
+        public static Quaternion identity => default;
+        public static Quaternion Euler(Vector3 euler) => new Quaternion { eulerAngles = euler };
         public static Quaternion Euler(float x, float y, float z) => Euler(new Vector3(x, y, z));
     }
 
