@@ -42,32 +42,23 @@ public static class Program
                 slider.value = float.Parse(words[2]);
                 return $"{words[1]} at {slider.value}";
             }
+            var tap = string.Join(" ", words);
+            // A tap reaches a script only through a live button that makes it, with no other button lying over it.
+            if (!Engine.FindAll<Scenes.OnClick>().Any(c => c.tap == tap && !Engine.Live().Any(g => g.transform.parent == c.transform && g.GetComponent<Button>() != null)))
+                return $"no button on the screen does {tap}";
             var parts = words[0].Split('.');
-            if (parts.Length != 2) return $"unknown command: {line}";
             var type = typeof(scriptMenu).Assembly.GetType(parts[0]);
-            if (type == null) return $"unknown type: {parts[0]}";
-            var script = Engine.FindAll<MonoBehaviour>().FirstOrDefault(s => s.GetType() == type);
-            if (script == null) return $"no live {parts[0]} in this scene";
-            var method = type.GetMethod(parts[1], BindingFlags.Public | BindingFlags.Instance);
-            if (method == null) return $"unknown method: {words[0]}";
+            var script = Engine.FindAll<MonoBehaviour>().First(s => s.GetType() == type);
+            var method = type.GetMethod(parts[1]);
             var p = method.GetParameters();
-            if (p.Length != words.Length - 1) return $"{words[0]} takes {p.Length} argument(s)";
-            object arg = null;
-            if (p.Length == 1 && p[0].ParameterType == typeof(Button))
-            {
-                arg = Engine.FindAll<Button>().FirstOrDefault(b => b.gameObject.name == words[1]);
-                if (arg == null) return $"no button named {words[1]}";
-            }
-            else if (p.Length == 1) arg = Convert.ChangeType(words[1], p[0].ParameterType, CultureInfo.InvariantCulture);
+            object arg = p.Length == 0 ? null : p[0].ParameterType == typeof(Button)
+                ? Engine.FindAll<Button>().First(b => b.gameObject.name == words[1])
+                : Convert.ChangeType(words[1], p[0].ParameterType, CultureInfo.InvariantCulture);
             int loaded = Engine.loaded;
             method.Invoke(script, p.Length == 1 ? new[] { arg } : null);
             // A scene that a tap loads comes in with its first frame, as it would after the tap's frame in Unity.
             if (Engine.loaded != loaded) Engine.Step();
-            return $"tapped {words[0]} {(p.Length == 1 ? words[1] : "")}".TrimEnd();
-        }
-        catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException)
-        {
-            return $"not a fitting value: {line}";
+            return $"tapped {tap}";
         }
         catch (Exception e)
         {
@@ -89,11 +80,15 @@ public static class Program
             if (i != null) lines.Add($"{g.name}: image {i.sprite?.name ?? "blank"} {i.color}");
             var a = g.GetComponent<AudioSource>();
             if (a != null) lines.Add($"{g.name}: music {a.clip?.name} volume {a.volume:0.##}{(a.isPlaying ? "" : " paused")}");
-            if (g.GetComponent<Collider>() != null || g.GetComponent<Renderer>() != null)
+            var r = g.GetComponent<Renderer>();
+            if (g.GetComponent<Collider>() != null || r != null)
             {
                 var e = g.transform.localEulerAngles;
-                lines.Add($"{g.name}{(g.tag == "Untagged" ? "" : " " + g.tag)}: at {g.transform.position}{(e.x != 0 || e.y != 0 || e.z != 0 ? $" turned {e}" : "")}");
+                var m = r?.material;
+                lines.Add($"{g.name}{(g.tag == "Untagged" ? "" : " " + g.tag)}: at {g.transform.position}{(e.x != 0 || e.y != 0 || e.z != 0 ? $" turned {e}" : "")}"
+                    + (m == null ? "" : $" material {m.name}{(m.color.Equals(Color.white) ? "" : " " + m.color)}"));
             }
+            if (g.GetComponent<ParticleSystem>() != null) lines.Add($"{g.name}: effect at {g.transform.position}");
         }
         return string.Join("\n", lines);
     }

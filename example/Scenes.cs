@@ -10,6 +10,9 @@ public static class Scenes
 {
     public const string Title = "sceneTitle";
 
+    /// <summary>What a tap on its button does, as the button's onClick holds it in a Unity scene: TYPE.METHOD [ARG].</summary>
+    public class OnClick : Component { public string tap; }
+
     public static void Register()
     {
         Engine.scenes[Title] = BuildTitle;
@@ -43,10 +46,11 @@ public static class Scenes
         return i;
     }
 
-    /// <summary>A button with its child Text, or its child Image when it has no text.</summary>
-    static Button Btn(string name, GameObject parent, string text = null, bool active = true)
+    /// <summary>A button with its child Text, or its child Image when it has no text, and the tap it makes (none for a label).</summary>
+    static Button Btn(string name, GameObject parent, string text = null, string tap = null, bool active = true)
     {
         var b = Obj(name, parent, active).AddComponent<Button>();
+        if (tap != null) b.gameObject.AddComponent<OnClick>().tap = tap;
         if (text != null) Txt(name + " text", b.gameObject, text); else Img(name + " image", b.gameObject);
         return b;
     }
@@ -110,7 +114,7 @@ public static class Scenes
         var music = Obj("title music");
         music.AddComponent<AudioSource>();
         music.AddComponent<AudioController>().cs = Clips("title music", 3);
-        Btn("btnStart", Cnv("title canvas").gameObject, "Start");
+        Btn("btnStart", Cnv("title canvas").gameObject, "Start", "AudioController.BtnFadeOut");
         var model = Obj("model");
         model.AddComponent<Renderer>().material = Mat("ship model");
         model.AddComponent<Rotate_the_object>();
@@ -124,8 +128,8 @@ public static class Scenes
         var canvas = Cnv("story canvas").gameObject;
         h.click = Clip("click");
         h.img = Enumerable.Range(1, 4).Select(i => Img($"slide {i}", canvas, Spr($"story slide {i}"))).ToArray();
-        Btn("btnNext", canvas, "Next");
-        h.prev = Btn("btnPrev", canvas, "Prev");
+        Btn("btnNext", canvas, "Next", "scriptHistory.BtnNext true");
+        h.prev = Btn("btnPrev", canvas, "Prev", "scriptHistory.BtnNext false");
     }
 
     static void BuildMenu()
@@ -136,35 +140,46 @@ public static class Scenes
         m.click = new[] { Clip("click"), Clip("confirm"), Clip("error") };
         var main = Cnv("menu canvas").gameObject;
         m.spritesNave = Enumerable.Range(0, 6).Select(i => Spr($"ship {i}")).ToArray();
-        m.imageNave = Img("imageNave", main);
+        m.imageNave = Btn("btnShip", main, tap: "scriptMenu.BtnAskUpgrades false").GetComponentInChildren<Image>();
         m.idSpaceship = Txt("idSpaceship", main);
         m.btn = new[] { "btnBest", "btnCurrent", "btnBlue", "btnRed", "btnNeutral", "btnShield" }.Select(n => Btn(n, main, "")).ToArray();
+        m.btn[5].gameObject.AddComponent<OnClick>().tap = "scriptMenu.BtnAskUpgrades true";
+        Btn("btnPlay", main, "Play", "scriptMenu.BtnPlay");
+        Btn("btnTutorial", main, "Tutorial", "scriptMenu.BtnIntrodunction");
+        Btn("btnCredits", main, "Credits", "scriptMenu.BtnShowCredits true");
+        Btn("btnChallenges", main, "Challenges", "scriptMenu.BtnPlayMission");
         m.txtPlayLoad = Txt("txtPlayLoad", main, "Play");
         m.txtProgress = Txt("txtProgress", main);
         m.slLoad = Sld("slLoad", main, false);
-        m.btnDelAds = Btn("btnDelAds", main, "Remove ads: 900 blue and 900 red");
+        m.btnDelAds = Btn("btnDelAds", main, "Remove ads: 900 blue and 900 red", "scriptMenu.BtnEraseAds");
         m.skyPlane = Engine.Prefab(Obj("sky plane"));
 
         m.canvasChoiseNave = Cnv("canvasChoiseNave");
-        for (int i = 0; i < 6; i++) Btn($"btnNave{i}", m.canvasChoiseNave.gameObject, $"Ship {i}");
-        m.btnLockeds = Enumerable.Range(0, 5).Select(i => Btn($"btnLocked{i}", m.canvasChoiseNave.gameObject, $"Build ship {i + 1}")).ToArray();
+        // Each lock lies over the ship button that it builds.
+        var nave = Enumerable.Range(0, 6).Select(i => Btn($"btnNave{i}", m.canvasChoiseNave.gameObject, $"Ship {i}", $"scriptMenu.BtnNAVE {i}")).ToArray();
+        m.btnLockeds = Enumerable.Range(0, 5).Select(i => Btn($"btnLocked{i}", nave[i + 1].gameObject, $"Build ship {i + 1}", $"scriptMenu.Btns2Unlockeds {i}")).ToArray();
+        Btn("btnReturn", m.canvasChoiseNave.gameObject, "Return", "scriptMenu.BtnReturn");
 
         m.canvasInfo = Cnv("canvasInfo");
         var info = m.canvasInfo.gameObject;
         m.askBtn = Btn("askBtn", info, "");
         m.infoBtn = Btn("infoBtn", info, "Not enough crystals!");
-        m.btnShowAdsOffLine = Btn("btnShowAdsOffLine", info, "No ad can be shown: offline.");
+        m.btnShowAdsOffLine = Btn("btnShowAdsOffLine", info, "No ad can be shown: offline.", active: false);
+        Btn("btnYes", info, "Yes", "scriptMenu.BtnYESandNO true");
+        Btn("btnNo", info, "No", "scriptMenu.BtnYESandNO false");
         m.sl2Intro = Sld("sl2Intro", info, false);
 
         m.canvasCredits = Cnv("canvasCredits");
         Txt("credits", m.canvasCredits.gameObject, "Space Travel");
+        Btn("btnCloseCredits", m.canvasCredits.gameObject, "Close", "scriptMenu.BtnShowCredits false");
 
         m.canvasChallenges = Cnv("canvasChallenges");
         var ch = Obj("challenges", m.canvasChallenges.gameObject).AddComponent<scriptChallenges>();
         ch.txts = Enumerable.Range(1, 6).Select(i => Txt($"challenge {i}", ch.gameObject)).ToArray();
         ch.imgs = Enumerable.Range(1, 6).Select(i => Img($"challenge mark {i}", ch.gameObject)).ToArray();
         ch.sprite = new[] { Spr("challenge open"), Spr("challenge done") };
-        ch.btnUp = Btn("btnUp", ch.gameObject, "Upgrades!");
+        ch.btnUp = Btn("btnUp", ch.gameObject, "Upgrades!", "scriptChallenges.BtnUpChallenges", false);
+        Btn("btnReturn", m.canvasChallenges.gameObject, "Return", "scriptMenu.BtnReturn");
     }
 
     /// <summary>A round: the ship at the left (x -17), where what comes in from the right at its height reaches it.</summary>
@@ -213,18 +228,18 @@ public static class Scenes
         r.btnTextOuput = Txt("score", hud);
         r.slboss = Sld("slboss", hud);
         r.imgShield = Img("imgShield", hud, Spr("shield sign"));
-        r.btnInfo = Btn("btnInfo", hud, "", false);
-        r.BockBtn = Btn("BockBtn", hud, "Colour / fire");
-        Btn("btnPause", hud, "Pause");
+        r.btnInfo = Btn("btnInfo", hud, "", active: false);
+        r.BockBtn = Btn("BockBtn", hud, "Colour / fire", "scriptRun.btnChangeColorNow");
+        Btn("btnPause", hud, "Pause", "scriptRun.Return2Menu");
         r.canvasMenuPause = Cnv("canvasMenuPause");
-        Btn("btnContinue", r.canvasMenuPause.gameObject, "Continue");
-        Btn("btnQuit", r.canvasMenuPause.gameObject, "Quit");
+        Btn("btnContinue", r.canvasMenuPause.gameObject, "Continue", "scriptRun.ContinueQuit true");
+        Btn("btnQuit", r.canvasMenuPause.gameObject, "Quit", "scriptRun.ContinueQuit false");
         r.canvasGameOver = Cnv("canvasGameOver");
-        Btn("btnMenu", r.canvasGameOver.gameObject, "Game over: back to the menu");
+        Btn("btnMenu", r.canvasGameOver.gameObject, "Game over: back to the menu", "scriptRun.ContinueQuit false");
 
         var cards = Obj("cards").AddComponent<scriptCards>();
         cards.canvas = Cnv("card canvas");
-        cards.btn = Enumerable.Range(0, 3).Select(i => Btn($"card{i}", cards.canvas.gameObject)).ToArray();
+        cards.btn = Enumerable.Range(0, 3).Select(i => Btn($"card{i}", cards.canvas.gameObject, tap: $"scriptCards.choiseCard {i}")).ToArray();
         cards.power = new[] { Power(4, 12), Power(2, 12), Power(3, 12) };
         cards.imgs = new[] { Spr("blank card"), Spr("card power 4"), Spr("card power 2"), Spr("card power 3") };
         cards.effectClip = Clips("card sound", 3);
@@ -275,20 +290,20 @@ public static class Scenes
         t.slpos.maxValue = 6.5f;
         t.slLifeBoss = Sld("slLifeBoss", hud);
         t.slLifeBoss.value = 1;
-        t.btnActionNow = Btn("btnActionNow", hud, "");
-        t.btnTapArea = Btn("btnTapArea", hud);
-        Btn("btnPause", hud, "Pause");
+        t.btnActionNow = Btn("btnActionNow", hud, "", "scriptIntro.BtnTheAction");
+        t.btnTapArea = Btn("btnTapArea", hud, tap: "scriptIntro.tapChangeShield");
+        Btn("btnPause", hud, "Pause", "scriptIntro.BTNReturn2Menu");
         t.canvas = Cnv("card canvas");
         t.initText = Txt("initText", t.canvas.gameObject);
-        for (int i = 0; i < 3; i++) Btn($"card{i}", t.canvas.gameObject);
+        for (int i = 0; i < 3; i++) Btn($"card{i}", t.canvas.gameObject, tap: $"scriptIntro.btnChoiseCard card{i}");
         t.imgs = Spr("card power 4");
         t.canvasInit = Cnv("canvasInit");
-        Btn("btnEnglish", t.canvasInit.gameObject, "English");
-        Btn("btnPortuguese", t.canvasInit.gameObject, "Portugues");
+        Btn("btnEnglish", t.canvasInit.gameObject, "English", "scriptIntro.btnWhichLanguage true");
+        Btn("btnPortuguese", t.canvasInit.gameObject, "Portugues", "scriptIntro.btnWhichLanguage false");
         t.canvasMenuPause = Cnv("canvasMenuPause");
-        Btn("btnContinue", t.canvasMenuPause.gameObject, "Continue");
-        Btn("btnQuit", t.canvasMenuPause.gameObject, "Quit");
+        Btn("btnContinue", t.canvasMenuPause.gameObject, "Continue", "scriptIntro.BTNContinueQuit true");
+        Btn("btnQuit", t.canvasMenuPause.gameObject, "Quit", "scriptIntro.BTNContinueQuit false");
         t.canvasGameOver = Cnv("canvasGameOver");
-        Btn("btnMenu", t.canvasGameOver.gameObject, "Back to the menu");
+        Btn("btnMenu", t.canvasGameOver.gameObject, "Back to the menu", "scriptIntro.BTNContinueQuit false");
     }
 }

@@ -21,7 +21,7 @@ static class Game
 
     public static void Do(params string[] commands)
     {
-        foreach (var c in commands) Assert.DoesNotContain("error", Program.Command(c));
+        foreach (var c in commands) Assert.DoesNotMatch("error|no button", Program.Command(c));
     }
 
     public static void Wait(int frames) => Do("wait " + frames);

@@ -76,7 +76,7 @@ public class IntroTests
         Assert.True(Shows("canvasMenuPause") && Time.timeScale == 0);
         Do("scriptIntro.BTNContinueQuit true");
         Assert.True(!Shows("canvasMenuPause") && Time.timeScale == 1);
-        Do("scriptIntro.BTNContinueQuit false");
+        Do("scriptIntro.BTNReturn2Menu", "scriptIntro.BTNContinueQuit false");
         Assert.Equal("sceneMenu", Engine.sceneName);
     }
 

@@ -29,6 +29,7 @@ public class MenuTests
     {
         Start("sceneHistory");
         Assert.True(Shows("slide 1") && !Shows("slide 2") && !Shows("btnPrev"));
+        Assert.StartsWith("no button on the screen", Program.Command("scriptHistory.BtnNext false"));
         Do("scriptHistory.BtnNext true");
         Assert.True(Shows("slide 2") && !Shows("slide 1") && Shows("btnPrev"));
         Do("scriptHistory.BtnNext false");
@@ -47,7 +48,7 @@ public class MenuTests
         Assert.Equal(new[] { "The Best: 300.00", "Current Score: \n250.50", "12", "7", "130", "2" },
             new[] { "btnBest", "btnCurrent", "btnBlue", "btnRed", "btnNeutral", "btnShield" }.Select(Text));
         Assert.Equal("Spaceship model:\nRK-200", Text("idSpaceship"));
-        Assert.Equal("ship 3", Get<Image>("imageNave").sprite.name);
+        Assert.Equal("ship 3", Get<Image>("btnShip image").sprite.name);
         Assert.Equal(300, PlayerPrefs.GetFloat("BestScore"));
         Start("sceneMenu", ("BestScore", 300f), ("CurrentScore", 410.25f));
         Assert.Equal("The Best: 410.25", Text("btnBest"));
@@ -55,11 +56,13 @@ public class MenuTests
     }
 
     [Fact]
-    public void ChoosingAShipChangesItsPictureAndNameAndSavesIt()
+    public void ALockedShipCanBeChosenOnceBuiltAndChoosingChangesItsPictureAndNameAndSavesIt()
     {
-        Start("sceneMenu");
-        Do("scriptMenu.BtnAskUpgrades false", "scriptMenu.BtnNAVE 5");
-        Assert.Equal("ship 5", Get<Image>("imageNave").sprite.name);
+        Start("sceneMenu", ("ContBlue", 400), ("ContRed", 400));
+        Do("scriptMenu.BtnAskUpgrades false");
+        Assert.StartsWith("no button on the screen", Program.Command("scriptMenu.BtnNAVE 5"));
+        Do("scriptMenu.Btns2Unlockeds 4", "scriptMenu.BtnYESandNO true", "scriptMenu.BtnNAVE 5");
+        Assert.Equal("ship 5", Get<Image>("btnShip image").sprite.name);
         Assert.Equal("Spaceship model:\nS-3000", Text("idSpaceship"));
         Assert.Equal(5, PlayerPrefs.GetInt("TheCurrentNave"));
         Assert.False(Shows("canvasChoiseNave"));
@@ -145,6 +148,7 @@ public class MenuTests
         Start("sceneMenu", ("CountAds", 1), ("NumPlay", 1));
         Assert.True(Shows("btnShowAdsOffLine"));
         Start("sceneMenu", ("CountAds", 2));
+        Do("scriptMenu.BtnAskUpgrades true");
         Assert.False(Shows("btnShowAdsOffLine"));
         PlayerPrefs.SetInt("CountAds", 3);
         UnityEngine.Advertisements.Advertisement.testReady = true;
@@ -188,6 +192,7 @@ public class MenuTests
     {
         Start("sceneMenu", ("UPALL", 5), ("UPBOSS", 1), ("UPSCORE", 300), ("NumPlay", 4), ("Challenge1", 1));
         Do("scriptMenu.BtnPlayMission");
+        Assert.False(Shows("btnUp"));
         Wait(1);
         Assert.Equal("1) Get 15 blue and 15 red crystals in this travel.", Text("challenge 1"));
         Assert.Equal("3) Destroy 3 enemy spaceships in this travel.", Text("challenge 3"));

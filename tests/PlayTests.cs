@@ -191,8 +191,22 @@ public class PlayTests
         Assert.Equal(score, SR.score);
         Do("scriptRun.ContinueQuit true");
         Assert.False(Shows("canvasMenuPause") || SR.pauseAllSystemNow);
-        Do("scriptRun.ContinueQuit false");
+        Do("scriptRun.Return2Menu", "scriptRun.ContinueQuit false");
         Assert.Equal("sceneMenu", Engine.sceneName);
+    }
+
+    [Fact]
+    public void AnEffectDriftsFiveUnitsAndIsGone()
+    {
+        Start("scenePlay");
+        Do($"scriptCards.choiseCard {Engine.Find<scriptCards>().mysort}");
+        for (int i = 0; i < 200 && !Shows("flash"); i++) Wait(1);
+        Assert.Contains("flash: effect at (0.00, 0.00, 0.00)", Program.Show());
+        Assert.Contains("shield: at (-17.00, 0.00, 0.00) material blue shield", Program.Show());
+        Wait(25);
+        Assert.Contains("flash: effect at (-5.00, 0.00, 0.00)", Program.Show());
+        Wait(1);
+        Assert.False(Shows("flash"));
     }
 
     [Fact]

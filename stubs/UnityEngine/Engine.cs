@@ -93,6 +93,8 @@ namespace UnityEngine
                 var copy = c.Clone();
                 copy.gameObject = go;
                 if (copy is MonoBehaviour m) m.awoken = m.started = false;
+                // Each copy has its own material, as in Unity: what one copy's script changes stays on it.
+                if (copy is Renderer r && r.material != null) r.material = new Material { name = r.material.name, color = r.material.color };
                 go.components.Add(copy);
             }
             foreach (var child in src.transform.children.ToList()) Clone(child.gameObject, go.transform);
