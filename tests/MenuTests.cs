@@ -11,11 +11,11 @@ public class MenuTests
     public void TitleMusicLoopsAndTheStartButtonFadesItIntoTheMenu()
     {
         Start(Scenes.Title);
-        var music = Engine.Find<AudioSource>();
+        var music = Engine.FindAll<AudioSource>().First();
         Assert.Contains(music.clip.name, new[] { "title music 1", "title music 2", "title music 3" });
         Assert.True(music.loop && music.isPlaying);
         Wait(30);
-        Assert.True(Engine.Find<Rotate_the_object>().transform.localEulerAngles.y > 45);
+        Assert.True(Engine.FindAll<Rotate_the_object>().First().transform.localEulerAngles.y > 45);
         Do("AudioController.BtnFadeOut");
         Wait(4);
         Assert.True(music.volume < 1);
@@ -154,9 +154,9 @@ public class MenuTests
         UnityEngine.Advertisements.Advertisement.testReady = true;
         SceneManager.LoadScene("sceneMenu");
         Engine.Step();
-        Assert.False(Engine.Find<AudioSource>().isPlaying || Shows("btnShowAdsOffLine"));
+        Assert.False(Engine.FindAll<AudioSource>().First().isPlaying || Shows("btnShowAdsOffLine"));
         Wait(1);
-        Assert.True(Engine.Find<AudioSource>().isPlaying);
+        Assert.True(Engine.FindAll<AudioSource>().First().isPlaying);
         Start("sceneMenu", ("CountAds", 3), ("CutAds", 9));
         Assert.False(Shows("btnShowAdsOffLine") || Shows("btnDelAds"));
         Assert.Equal(3, PlayerPrefs.GetInt("CountAds"));

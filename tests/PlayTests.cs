@@ -14,7 +14,7 @@ public class PlayTests
     static void Round(bool win = true, params (string, object)[] prefs)
     {
         Start("scenePlay", prefs);
-        var cards = Engine.Find<scriptCards>();
+        var cards = Engine.FindAll<scriptCards>().First();
         cardPowers = cards.power;
         Do($"scriptCards.choiseCard {(win ? cards.mysort : (cards.mysort + 1) % 3)}");
         Wait(150);
@@ -43,7 +43,7 @@ public class PlayTests
         Wait(200);
         Assert.Equal(0, Time.timeScale);
         Assert.True(SR.pauseAllSystemNow && Shows("card canvas"));
-        var cards = Engine.Find<scriptCards>();
+        var cards = Engine.FindAll<scriptCards>().First();
         Do($"scriptCards.choiseCard {cards.mysort}");
         var sprite = Get<Image>($"card{cards.mysort} image").sprite.name;
         Assert.StartsWith("card power", sprite);
@@ -52,7 +52,7 @@ public class PlayTests
         Assert.False(SR.pauseAllSystemNow || Shows("card canvas"));
         Assert.Contains(Engine.Live(), g => g.name == "power " + sprite.Last());
         Start("scenePlay");
-        int lose = (Engine.Find<scriptCards>().mysort + 1) % 3;
+        int lose = (Engine.FindAll<scriptCards>().First().mysort + 1) % 3;
         Do($"scriptCards.choiseCard {lose}");
         Assert.Equal("blank card", Get<Image>($"card{lose} image").sprite.name);
         Wait(150);
@@ -154,7 +154,7 @@ public class PlayTests
         Round(false, ("DefenceLevel", 1000));
         SR.score = 199.9f;
         Wait(2);
-        var boss = Engine.Find<scriptBoss>();
+        var boss = Engine.FindAll<scriptBoss>().First();
         Assert.True(SR.theBoss && Shows("slboss"));
         for (int i = 0; i < 120 && !Shows("boss fire"); i++) Wait(1);
         Wait(1);
@@ -199,7 +199,7 @@ public class PlayTests
     public void AnEffectDriftsFiveUnitsAndIsGone()
     {
         Start("scenePlay");
-        Do($"scriptCards.choiseCard {Engine.Find<scriptCards>().mysort}");
+        Do($"scriptCards.choiseCard {Engine.FindAll<scriptCards>().First().mysort}");
         for (int i = 0; i < 200 && !Shows("flash"); i++) Wait(1);
         Assert.Contains("flash: effect at (0.00, 0.00, 0.00)", Program.Show());
         Assert.Contains("shield: at (-17.00, 0.00, 0.00) material blue shield", Program.Show());

@@ -35,7 +35,6 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Live() => roots.ToList().SelectMany(Tree).Where(g => g.live);
         static IEnumerable<GameObject> Tree(GameObject g) => new[] { g }.Concat(g.transform.children.ToList().SelectMany(c => Tree(c.gameObject)));
-        public static T Find<T>() where T : Component => Live().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
         public static IEnumerable<T> FindAll<T>() where T : Component => Live().SelectMany(g => g.components.OfType<T>());
 
         internal static void Load(string name)
