@@ -165,9 +165,15 @@ public class MenuTests
     [Fact]
     public void RemovingAdsCostsNineHundredBlueAndRed()
     {
-        Start("sceneMenu", ("ContBlue", 900), ("ContRed", 899));
-        Do("scriptMenu.BtnEraseAds");
+        Start("sceneMenu", ("ContBlue", 900), ("ContRed", 899), ("ContNeutral", 150));
+        Do("scriptMenu.BtnAskUpgrades true", "scriptMenu.BtnYESandNO false", "scriptMenu.BtnEraseAds");
         Assert.True(Shows("infoBtn") && Shows("btnDelAds"));
+        Assert.Equal("Do you wish to use 900 blue and 900 red crystals to remove the ads?", Text("askBtn"));
+        Do("scriptMenu.BtnYESandNO true");
+        Assert.True(Shows("infoBtn") && Shows("btnDelAds"));
+        Assert.Equal(new[] { 900, 150, 0, 0 }, new[] { "ContBlue", "ContNeutral", "DefenceLevel", "CutAds" }.Select(PlayerPrefs.GetInt));
+        Do("scriptMenu.BtnYESandNO false");
+        Assert.False(Shows("canvasInfo"));
         Start("sceneMenu", ("ContBlue", 950), ("ContRed", 900));
         Do("scriptMenu.BtnEraseAds");
         Assert.Equal((9, 50, 0), (PlayerPrefs.GetInt("CutAds"), PlayerPrefs.GetInt("ContBlue"), PlayerPrefs.GetInt("ContRed")));

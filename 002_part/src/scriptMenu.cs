@@ -29,10 +29,10 @@ public class scriptMenu : MonoBehaviour
 	int[] ulNave = new int[5];
 	private int contNeutral, whatShip;
 	/// <summary>
-	/// These two flags decide which question the shared confirmation dialog is asking, and
-	/// BtnYESandNO reads them in the same order.
+	/// These flags decide which question the shared confirmation dialog is asking; BtnYESandNO
+	/// reads askAds first, then the other two in the order BtnAskUpgrades sets them.
 	/// </summary>
-	bool getUpgradeDefense, askIntro;
+	bool getUpgradeDefense, askIntro, askAds;
 	void Start()
 	{
 		// Menu objects move by fixed amounts per frame, so speed depends on this frame rate.
@@ -272,12 +272,26 @@ public class scriptMenu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Handles the shared yes/no dialog; the branch order matches BtnAskUpgrades.
+	/// Handles the shared yes/no dialog; after the remove-ads branch, the order matches
+	/// BtnAskUpgrades.
 	/// </summary>
 	public void BtnYESandNO(bool yes)
 	{
+		//*****************Remove Ads************************
+		if(askAds)
+			{
+				// Yes tries again, and BtnEraseAds asks again while crystals are short.
+				askAds=false;
+				if(yes) BtnEraseAds();
+				else
+					{
+						sound.PlayOneShot(click[0],0.25f);
+						canvasInfo.gameObject.SetActive(false);
+						infoBtn.gameObject.SetActive(false);
+					}
+			}
 		//*****************Upgrade Shield********************
-		if(getUpgradeDefense)
+		else if(getUpgradeDefense)
 			{
 				// The upgrade costs 100 neutral crystals; blue and red counts are saved again
 				// unchanged.
@@ -502,6 +516,8 @@ public class scriptMenu : MonoBehaviour
 			}
 			else
 			{
+				askBtn.GetComponentInChildren<Text>().text="Do you wish to use 900 blue and 900 red crystals to remove the ads?";
+				askAds=true;
 				canvasInfo.gameObject.SetActive(true);
 				sound.PlayOneShot(click[2],2);
 				infoBtn.gameObject.SetActive(true);
