@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class ParticleExamples_part {
+public class ParticleExamples {
 	public GameObject particleSystemGO;
 	public Vector3 particlePosition;
 	public Vector3 particleRotation;
