@@ -1,7 +1,6 @@
 using UnityEngine;
 
-[System.Serializable]
-public partial class Rotate_the_object : MonoBehaviour
+public class Rotate_the_object : MonoBehaviour
 {
     public float Rotation_X, Rotation_Y, Rotation_Z;
     public Vector3 Rotation;
@@ -19,10 +18,5 @@ public partial class Rotate_the_object : MonoBehaviour
     {
         // Multiplying by deltaTime makes values degrees per second, independent of frame rate.
         transform.Rotate((new Vector3(Rotation_X, Rotation_Y, Rotation_Z)) * Time.deltaTime);
-    }
-
-    public void Main()
-    {
-
     }
 }
