@@ -45,7 +45,7 @@ public class scriptMenu : MonoBehaviour
 		StartCoroutine(InitSound());
 
 
-		skyPlane=Instantiate(skyPlane) as GameObject;
+		skyPlane=Instantiate(skyPlane);
 		skyPlane.gameObject.SetActive(true);
 
 		canvasChoiseNave.gameObject.SetActive(false);

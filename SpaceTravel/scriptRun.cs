@@ -57,7 +57,7 @@ public class scriptRun : MonoBehaviour {
 	void Start () {
 		var theNumber = PlayerPrefs.GetInt("CountAds") + 1;//atualiza a variável a cada vez que executa o applicativo
 		SaveDatas.SaveCountAds(theNumber);
-		skyPlane = Instantiate(skyPlane) as GameObject;
+		skyPlane = Instantiate(skyPlane);
 		skyPlane.gameObject.SetActive(true);
 		canvasMenuPause.gameObject.SetActive(false);
 		canvasGameOver.gameObject.SetActive(false);
