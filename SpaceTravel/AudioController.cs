@@ -11,10 +11,9 @@ public class AudioController : MonoBehaviour {
     AudioSource sound;
 
     void Awake () {
-        // Picks one of the first three clips, so cs must hold at least three entries.
-        int ac = Random.Range(0,3);
         sound = GetComponent<AudioSource>();
-        sound.clip = cs[ac];
+        // Picks one of the first three clips, so cs must hold at least three entries.
+        sound.clip = cs[Random.Range(0,3)];
         sound.loop = true;
         sound.Play();
     }

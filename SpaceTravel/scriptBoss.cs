@@ -87,8 +87,7 @@ public class scriptBoss : MonoBehaviour {
         scriptCaracter.SC.countBoss = scriptCaracter.SC.countBoss + 1;
         scriptRun.SR.sound.PlayOneShot(scriptCaracter.SC.effectClip[1],5);
         Instantiate(scriptRun.SR.ps[1], transform.localPosition, Quaternion.identity);
-        int ndice = Random.Range(0, powers.Length);
-        Instantiate(powers[ndice], transform.localPosition, Quaternion.identity);
+        Instantiate(powers[Random.Range(0, powers.Length)], transform.localPosition, Quaternion.identity);
         organizeFinish();
     }
 

@@ -84,8 +84,7 @@ public class scriptCaracter : MonoBehaviour {
     }
 
     void positionPI() {
-        float dt = scriptRun.SR.dt, velocity = 1.75f;
-        velocity = velocity * dt;
+        float velocity = 1.75f * scriptRun.SR.dt;
         // Eases toward the slider height at 1.75 per second, and the tilt follows the remaining
         // gap.
         float dify = slpos.value * 1.02f - transform.localPosition.y; uc = uc + velocity * dify + 4e-11f * velocity * dify;

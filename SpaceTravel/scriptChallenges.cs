@@ -55,8 +55,7 @@ public class scriptChallenges : MonoBehaviour {
 			SaveDatas.SaveUps(PlayerPrefs.GetInt("UPALL")+5,PlayerPrefs.GetInt("UPSCORE")+300,PlayerPrefs.GetInt("UPBOSS")+1);
 			SaveDatas.SaveChallenges(0,0,0,0,0,0);
 			SaveDatas.SaveNumPlay(0);
-			int v=PlayerPrefs.GetInt("DefenceLevel")+1;
-			SaveDatas.SaveDefenceLevel(v);
+			SaveDatas.SaveDefenceLevel(PlayerPrefs.GetInt("DefenceLevel")+1);
 
 			btnUp.gameObject.SetActive(true);
 		}

@@ -55,8 +55,7 @@ public class scriptRun : MonoBehaviour {
 		defenceLevel = PlayerPrefs.GetInt("DefenceLevel");
 	}
 	void Start () {
-		var theNumber = PlayerPrefs.GetInt("CountAds") + 1;//atualiza a variável a cada vez que executa o applicativo
-		SaveDatas.SaveCountAds(theNumber);
+		SaveDatas.SaveCountAds(PlayerPrefs.GetInt("CountAds") + 1);//atualiza a variável a cada vez que executa o applicativo
 		skyPlane = Instantiate(skyPlane);
 		skyPlane.gameObject.SetActive(true);
 		canvasMenuPause.gameObject.SetActive(false);
