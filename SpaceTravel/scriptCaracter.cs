@@ -139,7 +139,7 @@ public class scriptCaracter : MonoBehaviour {
     }
 
 	public void testChallenges(int plays) {
-		int textcogo = 0;
+		int countUnlocked = 0;
 		int ch0 = PlayerPrefs.GetInt("Challenge0");
 		int ch1 = PlayerPrefs.GetInt("Challenge1");
 		int ch2 = PlayerPrefs.GetInt("Challenge2");
@@ -154,14 +154,14 @@ public class scriptCaracter : MonoBehaviour {
         int ciplays = 10 + PlayerPrefs.GetInt("UPALL");
 		
 		// Challenges already at 1 stay unlocked and are not counted again.
-		if (countBlue >= cginit && countRed >= cginit && ch0 != 1) {ch0 = 1; textcogo = textcogo + 1;}
-		if (countNeutral >= citime && ch1 != 1) {ch1 = 1; textcogo = textcogo + 1;}
-		if (countBoss >= ciinit && ch2 != 1) {ch2 = 1; textcogo = textcogo + 1;}
-		if (countMeteor >= citime && ch3 != 1) {ch3 = 1; textcogo = textcogo + 1;}
-		if (scriptRun.SR.score >= ciscore && ch4 != 1) {ch4 = 1; textcogo = textcogo + 1;}
-		if (plays >= ciplays && ch5 != 1) {ch5 = 1; textcogo = textcogo + 1;}
+		if (countBlue >= cginit && countRed >= cginit && ch0 != 1) {ch0 = 1; countUnlocked = countUnlocked + 1;}
+		if (countNeutral >= citime && ch1 != 1) {ch1 = 1; countUnlocked = countUnlocked + 1;}
+		if (countBoss >= ciinit && ch2 != 1) {ch2 = 1; countUnlocked = countUnlocked + 1;}
+		if (countMeteor >= citime && ch3 != 1) {ch3 = 1; countUnlocked = countUnlocked + 1;}
+		if (scriptRun.SR.score >= ciscore && ch4 != 1) {ch4 = 1; countUnlocked = countUnlocked + 1;}
+		if (plays >= ciplays && ch5 != 1) {ch5 = 1; countUnlocked = countUnlocked + 1;}
 		SaveDatas.SaveChallenges(ch0, ch1, ch2, ch3, ch4, ch5);
-		scriptRun.SR.btnInfo.GetComponentInChildren<Text>().text = "->  " + textcogo.ToString() + " Challenge(s) unlocked  <-";
+		scriptRun.SR.btnInfo.GetComponentInChildren<Text>().text = "->  " + countUnlocked.ToString() + " Challenge(s) unlocked  <-";
 		scriptRun.SR.btnInfo.gameObject.SetActive(true);	
 	}
 
